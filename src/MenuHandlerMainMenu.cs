@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class MenuHandlerMainMenu : ALRORIOSingleton<MenuHandlerMainMenu> {
+
+	public GameObject unlockMenu;
+
+}

@@ -1,0 +1,5 @@
+public class Showroom : ALRORIOSingleton<Showroom> {
+
+	public int carIndex;
+
+}

@@ -1,0 +1,9 @@
+public class VehicleList : ALRORIOSingleton<VehicleList> {
+
+	public string prefsPrefix;
+
+	public string getPrefsPrefix () {
+		return prefsPrefix;
+	}
+
+}
