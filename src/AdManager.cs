@@ -70,8 +70,8 @@ public class AdManager : ALRORIOSingleton<AdManager> {
 
 
     /// <summary>
-    /// When no interstitial is ready, nothing is shown and requesting stays set. The two-second
-    /// wait ends the coroutine.
+    /// When no interstitial is ready, nothing is shown and requesting stays set. After a two-second
+    /// wait the next interstitial is requested.
     /// </summary>
     IEnumerator ShowInterstitial()
     {
@@ -83,7 +83,7 @@ public class AdManager : ALRORIOSingleton<AdManager> {
         }
 
         yield return new WaitForSeconds(2);
-
+        request();
     }
     
     #region AdMob Event Handlers
