@@ -71,15 +71,14 @@ public class ShowroomHandler : MonoBehaviour {
 
 		playerCoins = PlayerPrefs.GetInt (VehicleList.Instance.getPrefsPrefix() + "PlayerCoins");
 
-		string keyName = VehicleList.Instance.getPrefsPrefix () + "_timesPlayedEndless";
-		timesPlayed = PlayerPrefs.GetInt (keyName);
+		timesPlayed = PlayerPrefs.GetInt (VehicleList.Instance.getPrefsPrefix () + "_timesPlayedEndless");
 
 		currentBestTime = PlayerPrefs.GetInt (VehicleList.Instance.getPrefsPrefix () + "_currentBestTime");
 		Debug.Log (currentBestTime);
 		// Splits the stored best time, in whole seconds, into minutes and seconds. For example,
 		// 125 gives 2 and 5, shown as "02:05".
-		bestTimeMin = Mathf.FloorToInt(float.Parse(currentBestTime.ToString()) / 60);
-		bestTimeSec = Mathf.FloorToInt(float.Parse(currentBestTime.ToString()) - (bestTimeMin * 60));
+		bestTimeMin = Mathf.FloorToInt(currentBestTime / 60f);
+		bestTimeSec = Mathf.FloorToInt(currentBestTime - (bestTimeMin * 60));
 		infoLabel.text = "Current best Time Trial time: " + string.Format (format, bestTimeMin, bestTimeSec);
 
 		int i = 0;
@@ -126,8 +125,8 @@ public class ShowroomHandler : MonoBehaviour {
 			}
 			selectButton.SetActive (false);
 			priceLabel.gameObject.SetActive (true);
-			int priceMin = Mathf.FloorToInt (float.Parse (vehiclePrices [carIndex].ToString ()) / 60);
-			int priceSec = Mathf.FloorToInt (float.Parse (vehiclePrices [carIndex].ToString ()) - (priceMin * 60));
+			int priceMin = Mathf.FloorToInt (vehiclePrices [carIndex] / 60f);
+			int priceSec = Mathf.FloorToInt (vehiclePrices [carIndex] - (priceMin * 60));
 			priceLabel.text = "Beat " + string.Format (format, priceMin, priceSec) + " in Time Trial mode to unlock this car.";
 		}
 
@@ -145,10 +144,10 @@ public class ShowroomHandler : MonoBehaviour {
 		} else {
 			notEnoughCoins.SetActive (true);
 
-			int priceMin = Mathf.FloorToInt (float.Parse (vehiclePrices [carIndex].ToString ()) / 60);
-			int priceSec = Mathf.FloorToInt (float.Parse (vehiclePrices [carIndex].ToString ()) - (priceMin * 60));
+			int priceMin = Mathf.FloorToInt (vehiclePrices [carIndex] / 60f);
+			int priceSec = Mathf.FloorToInt (vehiclePrices [carIndex] - (priceMin * 60));
 
-			notEnoughCoins.GetComponentInChildren<Text> ().text = "Reach " + string.Format (format, priceMin, priceSec).ToString() + " in Time Trial to unlock.";
+			notEnoughCoins.GetComponentInChildren<Text> ().text = "Reach " + string.Format (format, priceMin, priceSec) + " in Time Trial to unlock.";
 		}
 	}
 
