@@ -106,22 +106,22 @@ public class ShowroomHandler : MonoBehaviour {
 		accel.value = accels [carIndex];
 
 		if (isUnlocked [carIndex]) {
-			buyThisVehicle.gameObject.SetActive (false);
+			buyThisVehicle.SetActive (false);
 			priceLabel.gameObject.SetActive (false);
 			selectButton.SetActive (true);
 
 			infoLabelBg.SetActive (false);
 		} else {
-			buyThisVehicle.gameObject.SetActive (true);
+			buyThisVehicle.SetActive (true);
 
 			infoLabelBg.SetActive (true);
 
 			// vehiclePrices holds target times in seconds, not coin prices. A car unlocks when the
 			// best time is at or above its target.
 			if (currentBestTime >= vehiclePrices [carIndex]) {
-				buyThisVehicle.gameObject.GetComponentInChildren<Image> ().sprite = buyOn;
+				buyThisVehicle.GetComponentInChildren<Image> ().sprite = buyOn;
 			} else {
-				buyThisVehicle.gameObject.GetComponentInChildren<Image> ().sprite = buyOff;
+				buyThisVehicle.GetComponentInChildren<Image> ().sprite = buyOff;
 			}
 			selectButton.SetActive (false);
 			priceLabel.gameObject.SetActive (true);

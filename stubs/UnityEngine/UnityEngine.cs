@@ -27,10 +27,6 @@ namespace UnityEngine {
 
 		public bool activeSelf { get; private set; } = true;
 
-		public GameObject gameObject {
-			get { return this; }
-		}
-
 		public T AddComponent<T> () where T : Component, new() {
 			T component = new T ();
 			component.gameObject = this;
